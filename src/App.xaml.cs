@@ -22,13 +22,13 @@ namespace EMOe
         /// page binds to it and flips cateSet on its entries. Because both pages use this same
         /// instance, toggles made on the Categories page are seen by MainPage when it reloads.
         /// </summary>
-        public List<Category> c = new List<Category>();
+        public List<Category> categories = new List<Category>();
         /// <summary>
         /// One-shot category filter. Empty means no filter. The Categories page sets it to a
         /// category name, and MainPage.readEmo applies it and then resets it to empty. It must
         /// never be null, because readEmo reads its Length.
         /// </summary>
-        public string cString = "";
+        public string categoryFilter = "";
 
         /// <summary>
         /// A static ViewModel used by the views to bind against.

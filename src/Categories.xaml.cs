@@ -21,17 +21,18 @@ namespace EMOe
         }
 
         /// <summary>
-        /// Binds the shared list itself rather than a copy, so switch changes land in App.c.
+        /// Binds the shared list itself rather than a copy, so switch changes land in
+        /// App.categories.
         /// </summary>
         private void ContentPanel_Loaded(object sender, RoutedEventArgs e)
         {
             // Set the ListBox to the generated list of categories.
-            this.lstCategories.ItemsSource = (Application.Current as App).c;
+            this.lstCategories.ItemsSource = (Application.Current as App).categories;
         }
 
         /// <summary>
-        /// Writes straight into the bound Category, which is an entry of App.c. This needs the
-        /// switch's DataContext to be a Category.
+        /// Writes straight into the bound Category, which is an entry of App.categories. This needs
+        /// the switch's DataContext to be a Category.
         /// </summary>
         private void ToggleSwitch_Checked(object sender, RoutedEventArgs e)
         {
@@ -51,8 +52,8 @@ namespace EMOe
         /// </summary>
         private void lstCategories_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // Saves the selected category name in the "cString" variable and then returns to the MainPage
-            (Application.Current as App).cString = ((sender as System.Windows.Controls.ListBox).SelectedItem as Category).cateName;
+            // Saves the selected category name in the "categoryFilter" variable and then returns to the MainPage
+            (Application.Current as App).categoryFilter = ((sender as System.Windows.Controls.ListBox).SelectedItem as Category).cateName;
             this.NavigationService.GoBack();
         }
     }

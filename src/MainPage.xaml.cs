@@ -86,15 +86,15 @@ namespace EMOe
             alllist = new List<Emoticon>();
             
             // Retrieves a string from another page in the app.
-            string temp = (Application.Current as App).cString;
+            string filter = (Application.Current as App).categoryFilter;
 
             XDocument xmlDoc = XDocument.Load("emocollection.xml");
 
             // If a filter is currently applied.
-            if (temp.Length != 0)
+            if (filter.Length != 0)
             {
                 // Stores the recently filtered category in the Pivot header.
-                pivotAll.Header = temp;
+                pivotAll.Header = filter;
 
                 // The filtered branch ignores cateSet. A chosen category is listed even if it is
                 // switched off.
@@ -105,18 +105,18 @@ namespace EMOe
                     tmpemo.category = node.Element("category").Value;
 
                     // Adds only the emoticons of the filtered category.
-                    if (temp == tmpemo.category)
+                    if (filter == tmpemo.category)
                     {
                         alllist.Add(tmpemo);
                     }
                 }
 
                 // Resets the filter, so the next load shows all emoticons.
-                (Application.Current as App).cString = "";
+                (Application.Current as App).categoryFilter = "";
             }
 
             // If no filter has been applied. Show all relevant emoticons.
-            else if (temp.Length == 0)
+            else if (filter.Length == 0)
             {
                 pivotAll.Header = "All";
                 foreach (XElement node in xmlDoc.Elements("emocollection").Elements("emoticon"))
@@ -126,7 +126,7 @@ namespace EMOe
                     tmpemo.category = node.Element("category").Value;
 
                     // Compares the emoticon's category to the contents of Categories.
-                    foreach (Category x in (Application.Current as App).c)
+                    foreach (Category x in (Application.Current as App).categories)
                     {
                         // An emoticon is added once for each matching enabled category. If
                         // catecollection.xml lists the same name twice with both set, that
@@ -159,7 +159,7 @@ namespace EMOe
                 tmpcat.cateSet = true;
 
                 // Adds the Category item to the local stored List.
-                (Application.Current as App).c.Add(tmpcat);
+                (Application.Current as App).categories.Add(tmpcat);
             }
         }
 
