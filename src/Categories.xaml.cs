@@ -37,13 +37,13 @@ namespace EMOe
         private void ToggleSwitch_Checked(object sender, RoutedEventArgs e)
         {
             // Mark the ToggleSwitch state, for preservation in the List of categories.
-            ((sender as Microsoft.Phone.Controls.ToggleSwitch).DataContext as Category).cateSet = true;
+            ((sender as ToggleSwitch).DataContext as Category).cateSet = true;
         }
 
         private void ToggleSwitch_Unchecked(object sender, RoutedEventArgs e)
         {
             // Mark the ToggleSwitch state, for preservation in the List of categories.
-            ((sender as Microsoft.Phone.Controls.ToggleSwitch).DataContext as Category).cateSet = false;
+            ((sender as ToggleSwitch).DataContext as Category).cateSet = false;
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace EMOe
         private void lstCategories_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             // Saves the selected category name in the "categoryFilter" variable and then returns to the MainPage
-            (Application.Current as App).categoryFilter = ((sender as System.Windows.Controls.ListBox).SelectedItem as Category).cateName;
+            (Application.Current as App).categoryFilter = ((sender as ListBox).SelectedItem as Category).cateName;
             this.NavigationService.GoBack();
         }
     }

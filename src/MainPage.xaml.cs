@@ -332,7 +332,7 @@ namespace EMOe
         private void ApplicationBarIconButton_Click(object sender, EventArgs e)
         {
             // Navigates to the Categories page.
-            this.NavigationService.Navigate(new System.Uri("/Categories.xaml", UriKind.RelativeOrAbsolute));
+            this.NavigationService.Navigate(new Uri("/Categories.xaml", UriKind.RelativeOrAbsolute));
         }
     }
 }
